@@ -2028,6 +2028,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		goGallery = MyMethod._ObjectInstanceStartRetrun("Prefabs/GalleryScene/GalleryBg" , goUIPanel.transform);
+		gDM.bGalleryFlg = true;
 
 		closeSettingPanel();
 
@@ -2093,7 +2094,7 @@ public class GameManager : MonoBehaviour {
 		goNonSaveBtn.SetActive(false);
 		goConfirmGallery = MyMethod._ObjectInstanceStartRetrun("Prefabs/ED/EDGalleryConfirm" , goUIPanel.transform);
 		goConfirmGallery.transform.FindChild ("BtnYes").gameObject.GetComponent<AppButtonManager>().intArgument = iGalleryNo;
-		gDM.iPartsNo = PlayerPrefsX.GetIntArray("GalleryPartsNo" + iGalleryNo.ToString());
+		gDM.iPartsNo = PlayerPrefsX.GetIntArray("GalleryPartsNo" + iGalleryNo.ToString(), 0, gDM.iPartsNo.Length);
 
 		Destroy (goCommonText);
 		goCommonText = null;

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//ファイル画面
+public class GalleryScene : MonoBehaviour {
+
+	public GameObject goBackBtn;
+}

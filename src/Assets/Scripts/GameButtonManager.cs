@@ -1,0 +1,3 @@
+//ゲーム画面のボタン(AppButtonManagerと同じ)
+public class GameButtonManager : AppButtonManager {
+}

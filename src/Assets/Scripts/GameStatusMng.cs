@@ -1,0 +1,5 @@
+using UnityEngine;
+
+//ゲームの状態管理(GameManagerがgSTMとして持つ)
+public class GameStatusMng : MonoBehaviour {
+}
