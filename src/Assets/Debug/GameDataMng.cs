@@ -143,6 +143,7 @@ public class GameDataMng : MonoBehaviour {
 
     public void changeResetFlg(){
 
+        uisResetBtn = goResetBtn.GetComponent<UISprite>();
         if(!resetFlg){
             uisResetBtn.spriteName = "Button_ZoomCancel";
             resetFlg = true;

@@ -1371,7 +1371,7 @@ public class GameManager : MonoBehaviour {
 								gSEM.iAccessoryArray.RemoveAt(j);
 								gSEM.iAccessoryPerTotal -= gSEM.iAccessoryArrayPer[j];
 								gSEM.iAccessoryArrayPer.RemoveAt(j);
-								j = 1;
+								j = 0;
 							}
 						}
 					}

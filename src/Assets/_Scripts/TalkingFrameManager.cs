@@ -651,7 +651,7 @@ public class TalkingFrameManager : MonoBehaviour
 				StartCoroutine("changeMouth", iStartIndex);
 			}
 
-			if (stLoadTextCommonVoice[iEDTextIndex, 4] == "1")
+			if (stLoadTextCommonVoice[iStartIndex, 4] == "1")
 			{
 				gameManagerObj.goSweat.SetActive(true);
 				TweenAlpha.Begin(gameManagerObj.goSweat, 0.5f, 1);
@@ -661,10 +661,10 @@ public class TalkingFrameManager : MonoBehaviour
 				TweenAlpha.Begin(gameManagerObj.goSweat, 0.5f, 0);
 			}
 
-			if (stLoadTextCommonVoice[iEDTextIndex, 5] != "0")
+			if (stLoadTextCommonVoice[iStartIndex, 5] != "0")
 			{
 				gameManagerObj.goTear.SetActive(true);
-				gameManagerObj.uisTear.spriteName = "face_tear" + stLoadTextCommonVoice[iEDTextIndex, 5];
+				gameManagerObj.uisTear.spriteName = "face_tear" + stLoadTextCommonVoice[iStartIndex, 5];
 				TweenAlpha.Begin(gameManagerObj.goTear, 0.5f, 1);
 			}
 			else {
