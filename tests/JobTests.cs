@@ -82,19 +82,26 @@ public class JobTests {
 
 	[Fact]
 	public void SectionClear_PlaysTheEventGivesThePartAndGoesOn(){
-		using var g = new TestGame(TestGame.Section(1, ("iTotalTapValue", 29), ("iItem1_1TapValue", 29)));
+		using var g = new TestGame(TestGame.Section(0, ("iTotalTapValue", 49)));
 		g.Send("itemTap", 1, 3f);
 		Assert.True(g.Shown("CurtainRight"));
-		Assert.Equal(2, PlayerPrefs.GetInt("iNowSection"));
-		int iPart = PlayerPrefs.GetInt("iPartsNo2");
-		Assert.InRange(iPart, 1, 3);
-		Assert.Equal(1, PlayerPrefs.GetInt("GetData_2_" + iPart));
+		Assert.Equal(1, PlayerPrefs.GetInt("iNowSection"));
+		Assert.Equal(1, PlayerPrefs.GetInt("iPartsNo1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("GetData_1_1"));
 		Assert.Equal(g.tfm.stLoadTextEventVoice[0, 0], g.Footer);
+
+		//Event1: 1行目は揺れと声、2行目は説明書のイラスト
+		g.Send("FrameTap", 0, 0.3f);
+		Assert.Equal(g.tfm.stLoadTextEventVoice[1, 0], g.Footer);
+		Assert.True(g.audio.dicVOICE["ItemTap/" + g.tfm.stLoadTextEventVoice[1, 2]].isPlaying);
+		g.Send("FrameTap", 0, 1.5f);
+		Assert.True(g.Shown("Manual"));
 
 		g.TalkUntil(() => g.Shown("AnswerButton"));
 		g.Send("newPartsProduction", 0, 8f);
-		Assert.Equal(g.tfm.stLoadTextCommonVoice[iPart - 1, 0], g.Footer);
-		Assert.Equal("face_eye" + iPart, g.Sprite(FACE + "Eyes").spriteName);
+		Assert.Equal(g.tfm.stLoadTextCommonVoice[0, 0], g.Footer);
+		Assert.True(g.Shown("CharaStandSkin"));
+		Assert.False(g.Shown("CharaStand"));
 
 		g.TalkUntil(() => !g.Shown("FooterSerif"));
 		Assert.Equal("30", g.Counter);
