@@ -123,7 +123,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		string sPlaying;
-		public bool isPlaying { get { return sPlaying != null; } }
 		public bool IsPlaying(string name) { return sPlaying == name; }
 		public bool Play(string animation) { sPlaying = animation; return true; }
 		public void Stop() { sPlaying = null; }

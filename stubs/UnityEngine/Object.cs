@@ -55,7 +55,6 @@ namespace UnityEngine
 			get { return bActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool bScene)
 		{
@@ -120,7 +119,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string sType) { return gameObject.GetComponent(sType); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -170,7 +168,6 @@ namespace UnityEngine
 			return tr;
 		}
 
-		public int childCount { get { return lChildren.Count; } }
 		public IEnumerator GetEnumerator() { return lChildren.ToArray().GetEnumerator(); }
 	}
 

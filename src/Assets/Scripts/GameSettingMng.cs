@@ -20,7 +20,6 @@ public class GameSettingMng : MonoBehaviour {
 	public int iPartsNo7 = 7;
 	public int iPartsNo8 = 8;
 	public int iPartsNo9 = 9;
-	public int iPartsNo10 = 10;
 	public int iPartsNo11 = 11;
 	public int iPartsNo12 = 12;
 
