@@ -33,11 +33,15 @@ namespace MyLibrary {
 			return asSource;
 		}
 
-		void play(Dictionary<string, AudioSource> dicChannel, string sChannel, string sName, float fVolume, bool bLoop){
+		AudioSource setData(Dictionary<string, AudioSource> dicChannel, string sChannel, string sName, float fVolume, bool bLoop){
 			AudioSource asSource = getSource(dicChannel, sChannel, sName);
 			asSource.volume = fVolume;
 			asSource.loop = bLoop;
-			asSource.Play();
+			return asSource;
+		}
+
+		void play(Dictionary<string, AudioSource> dicChannel, string sChannel, string sName, float fVolume, bool bLoop){
+			setData(dicChannel, sChannel, sName, fVolume, bLoop).Play();
 		}
 
 		void stop(Dictionary<string, AudioSource> dicChannel, IEnumerable<string> sNames, bool bFadeFlg){
@@ -68,9 +72,7 @@ namespace MyLibrary {
 		}
 
 		public void _BGM_SetData(string sName, bool bPlayFlg, float fVolume, bool bLoop){
-			AudioSource asSource = getSource(dicBGM, "BGM", sName);
-			asSource.volume = fVolume;
-			asSource.loop = bLoop;
+			AudioSource asSource = setData(dicBGM, "BGM", sName, fVolume, bLoop);
 			if(bPlayFlg) asSource.Play();
 		}
 		public void _BGM_Play(string sName){ getSource(dicBGM, "BGM", sName).Play(); }
