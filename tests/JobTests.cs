@@ -286,7 +286,7 @@ public class JobTests {
 	public void Gallery_ShowsASavedFileAndSavesTheEndingLook(){
 		using var g = new TestGame(TestGame.Section(6, ("iNowSection", 7), ("EndingPlay", 1), ("iPartsNo3", 2),
 			("iPartsNo7", 6), ("iPartsNo8", 8), ("iPartsNo9", 12), ("iItem0_1TapValue", 50)));
-		PlayerPrefsX.SetIntArray("GalleryPartsNo1", new[] { 0, 1, 1, 3, 1, 1, 1, 0, 0, 0, 0, 0, 0 });
+		PlayerPrefsX.SetIntArray("GalleryPartsNo1", new[] { 0, 1, 1, 3, 1, 1, 1, 2, 3, 4, 0, 0, 0 });
 		g.ClickFooterUntil(() => g.host.Find("FooterSerif/FooterBtn")?.GetComponent<AppButtonManager>().functionName == "EDTxtFrameTap", 3f);
 
 		g.Send("callGallery");
@@ -302,7 +302,7 @@ public class JobTests {
 
 		g.Send("saveGallery", 1);
 		Assert.Equal(2, PlayerPrefsX.GetIntArray("GalleryPartsNo1")[3]);
-		Assert.Equal(6, PlayerPrefsX.GetIntArray("GalleryPartsNo1")[7]);
+		Assert.Equal(new[] { 6, 8, 12 }, PlayerPrefsX.GetIntArray("GalleryPartsNo1")[7..10]);
 		Assert.Equal(1, PlayerPrefs.GetInt("GalleryPersonality1"));
 		Assert.Equal(g.gm.iEndingType, PlayerPrefs.GetInt("GalleryEndindType1"));
 		Assert.Equal("ファイルが保存されました。", g.Footer);

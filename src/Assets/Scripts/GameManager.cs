@@ -2048,6 +2048,8 @@ public class GameManager : MonoBehaviour {
 		for (int i = 1; i <= gSEM.iTotalPartsKind; i++) {
 			gDM.iPartsNo[i] = PlayerPrefs.GetInt("iPartsNo" + i.ToString());
 		}
+		gDM.iPartsNo[gSEM.iPartsNo8] = PlayerPrefs.GetInt("iPartsNo" + gSEM.iPartsNo8.ToString());
+		gDM.iPartsNo[gSEM.iPartsNo9] = PlayerPrefs.GetInt("iPartsNo" + gSEM.iPartsNo9.ToString());
 		gDM.iPartsNo[gSEM.iPartsNo11] = PlayerPrefs.GetInt("iPartsNo" + gSEM.iPartsNo11.ToString());
 		gDM.iPartsNo[gSEM.iPartsNo12] = PlayerPrefs.GetInt("iPartsNo" + gSEM.iPartsNo12.ToString());
 
