@@ -18,13 +18,13 @@ while((sLine = Console.ReadLine()) != null){
 	string[] aWords = sLine.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 	if(aWords.Length == 0) continue;
 	switch(aWords[0]){
-		case "wait":
+		case "wait" when aWords.Length > 1:
 			host.Wait(float.Parse(aWords[1], CultureInfo.InvariantCulture));
 			break;
-		case "send":
+		case "send" when aWords.Length > 1:
 			host.Send(aWords[1], aWords.Length > 2 ? int.Parse(aWords[2]) : 0);
 			break;
-		case "click":
+		case "click" when aWords.Length > 1:
 			if(!host.Click(aWords[1])) Console.WriteLine("no button at " + aWords[1]);
 			break;
 		case "show":

@@ -193,6 +193,11 @@ public class JobTests {
 		g.Send("soundOnOff");
 		Assert.Equal("button_on", g.Sprite("SettingPanel/MngFrameSound/Sound").spriteName);
 		Assert.True(g.audio.dicBGM["BGM" + BgByHour()].isPlaying);
+		//フェードで止めた曲をもう一度鳴らすと元の音量
+		g.audio._BGM_StopALL(true);
+		g.Wait(1);
+		g.audio._BGM_Play("BGM" + BgByHour());
+		Assert.Equal(g.gm.fBGMVolume, g.audio.dicBGM["BGM" + BgByHour()].volume);
 
 		g.Send("GyroOnOff");
 		Assert.False(g.gm.GyroComponent.enabled);

@@ -85,7 +85,7 @@ namespace UnityEngine
 				lDestroys.Remove(d);
 				DestroyNow(d.o);
 			}
-			while (sPendingLevel != null)
+			if (sPendingLevel != null)
 			{
 				string sLevel = sPendingLevel;
 				sPendingLevel = null;

@@ -300,12 +300,13 @@ public class GameDataMng : MonoBehaviour {
     public void setTweetTime(){
 
         //時間分けて取得
-        sTweetTimeArray[0] = DateTime.Now.Year.ToString();
-        sTweetTimeArray[1] = DateTime.Now.Month.ToString();
-        sTweetTimeArray[2] = DateTime.Now.Day.ToString();
-        sTweetTimeArray[3] = DateTime.Now.Hour.ToString();
-        sTweetTimeArray[4] = DateTime.Now.Minute.ToString();
-        sTweetTimeArray[5] = DateTime.Now.Second.ToString();
+        DateTime dtNow = DateTime.Now;
+        sTweetTimeArray[0] = dtNow.Year.ToString();
+        sTweetTimeArray[1] = dtNow.Month.ToString();
+        sTweetTimeArray[2] = dtNow.Day.ToString();
+        sTweetTimeArray[3] = dtNow.Hour.ToString();
+        sTweetTimeArray[4] = dtNow.Minute.ToString();
+        sTweetTimeArray[5] = dtNow.Second.ToString();
 
         PlayerPrefsX.SetStringArray("sTweetTimeArray",sTweetTimeArray);
         PlayerPrefs.Save();

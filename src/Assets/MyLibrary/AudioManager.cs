@@ -57,6 +57,7 @@ namespace MyLibrary {
 			foreach(string sName in new List<string>(sNames)){
 				AudioSource asSource;
 				if(!dicChannel.TryGetValue(sName, out asSource)) continue;
+				if(bFadeFlg) StartCoroutine(fadeOut(asSource, FADE_TIME));
 				Destroy(asSource, bFadeFlg ? FADE_TIME : 0f);
 				dicChannel.Remove(sName);
 			}
@@ -68,7 +69,10 @@ namespace MyLibrary {
 				asSource.volume = fStartVolume * (1f - f / fTime);
 				yield return null;
 			}
-			if(asSource) asSource.Stop();
+			if(asSource){
+				asSource.Stop();
+				asSource.volume = fStartVolume;
+			}
 		}
 
 		public void _BGM_SetData(string sName, bool bPlayFlg, float fVolume, bool bLoop){

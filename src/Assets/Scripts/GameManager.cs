@@ -587,6 +587,7 @@ public class GameManager : MonoBehaviour {
 
 		if(PlayerPrefs.GetInt("iOPShowFlg", 0) == 0){
 			Application.LoadLevel ("OpenningScene");
+			enabled = false;
 			return;
 		}
 
@@ -819,7 +820,8 @@ public class GameManager : MonoBehaviour {
 			if(PlayerPrefs.GetInt("EndingPlay") == 0) ClickHandler.Instance.onShowBtnClick();
 		}
 		if(gDM.iTutorialEndFlg == 1){
-			string thisDay = System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString() + System.DateTime.Now.Day.ToString();
+			System.DateTime dtNow = System.DateTime.Now;
+			string thisDay = dtNow.Year.ToString() + dtNow.Month.ToString() + dtNow.Day.ToString();
 			if(PlayerPrefs.GetString("gameStart", string.Empty) != thisDay){
 				PlayerPrefs.SetString("gameStart", thisDay);
 				PlayerPrefs.Save();
@@ -1414,7 +1416,7 @@ public class GameManager : MonoBehaviour {
 			iOffset += gSEM.iAccessoryArrayPer[i];
 		}
 
-		int iLotNo = UnityEngine.Random.Range(0, iLotTable.Length - 1);
+		int iLotNo = UnityEngine.Random.Range(0, iLotTable.Length);
 		return iLotTable[iLotNo];
 	}
 
@@ -2167,7 +2169,7 @@ public class GameManager : MonoBehaviour {
 				}
 			}
 		}
-		for(int i = 1; i < gSEM.iAccessoryArray.Count; i++){
+		for(int i = 1; i < gSEM.iAccessoryPerTmp.Length; i++){
 			if(PlayerPrefs.GetInt ("GetData_" + gSEM.iTotalPartsKind.ToString () + "_" + i.ToString (),0) == 1) fGetPer += 1f / gSEM.iTotalPartsNum;
 		}
 		fGetPer = fGetPer * 100;
@@ -2321,9 +2323,10 @@ public class GameManager : MonoBehaviour {
 			Destroy (goPartsRight);
 			goPartsRight = null;
 			//右
-			uilPartsRight.text = "◆" + GCtalkingframemanager.stLoadTextCompRoom2[0,0] + "◆";
 			goPartsRight = Instantiate(Resources.Load ("Prefabs/CompRoom/PartsRightED"))	as GameObject;
 			MyMethod.setParrent(ref goPartsRight, ref goPageContent, Vector3.one, goPartsRight.transform.localPosition,"None");
+			uilPartsRight = goPartsRight.GetComponent<UILabel>();
+			uilPartsRight.text = "◆" + GCtalkingframemanager.stLoadTextCompRoom2[0,0] + "◆";
 			int k = 1;
 			for(int j=1; j <= 3; j++){
 				for(int l=1; l <= 3; l++){
@@ -3268,7 +3271,7 @@ public class GameManager : MonoBehaviour {
 			}
 			yield return null;
 			FileInfo fi = new FileInfo (Application.persistentDataPath + "/"+ StrFileName);
-			if (fi != null) {
+			if (fi.Exists) {
 				filesize = fi.Length;
 			}
 		}

@@ -761,7 +761,7 @@ public class TalkingFrameManager : MonoBehaviour
 	{
 		if (stLoadTextCommonVoice[iIndex, 2] == stLoadTextCommonVoice[iIndex - 1, 2]) yield break;
 
-		if (gameManagerObj.goEyebrows.activeSelf && stLoadTextCommonVoice[iIndex, 1].Length > 0)
+		if (gameManagerObj.goEyebrows.activeSelf && stLoadTextCommonVoice[iIndex, 2].Length > 0)
 		{
 			TweenAlpha.Begin(gameManagerObj.goEyebrows, 0.5f, 0);
 			if (gameManagerObj.goEyebrows2)
@@ -773,7 +773,7 @@ public class TalkingFrameManager : MonoBehaviour
 			yield return new WaitForSeconds(0.5f);
 			gameManagerObj.goEyebrows.SetActive(false);
 		}
-		else if (gameManagerObj.goEyebrows2.activeSelf && stLoadTextCommonVoice[iIndex, 1].Length > 0)
+		else if (gameManagerObj.goEyebrows2.activeSelf && stLoadTextCommonVoice[iIndex, 2].Length > 0)
 		{
 			TweenAlpha.Begin(gameManagerObj.goEyebrows2, 0.5f, 0);
 			if (gameManagerObj.goEyebrows)
@@ -790,7 +790,7 @@ public class TalkingFrameManager : MonoBehaviour
 	public IEnumerator changeMouth(int iIndex)
 	{
 		if (stLoadTextCommonVoice[iIndex, 3] == stLoadTextCommonVoice[iIndex - 1, 3]) yield break;
-		if (gameManagerObj.goMouth.activeSelf && stLoadTextCommonVoice[iIndex, 1].Length > 0)
+		if (gameManagerObj.goMouth.activeSelf && stLoadTextCommonVoice[iIndex, 3].Length > 0)
 		{
 			TweenAlpha.Begin(gameManagerObj.goMouth, 0.5f, 0);
 			if (gameManagerObj.goMouth2)
@@ -802,7 +802,7 @@ public class TalkingFrameManager : MonoBehaviour
 			yield return new WaitForSeconds(0.5f);
 			gameManagerObj.goMouth.SetActive(false);
 		}
-		else if (gameManagerObj.goMouth2.activeSelf && stLoadTextCommonVoice[iIndex, 1].Length > 0)
+		else if (gameManagerObj.goMouth2.activeSelf && stLoadTextCommonVoice[iIndex, 3].Length > 0)
 		{
 			TweenAlpha.Begin(gameManagerObj.goMouth2, 0.5f, 0);
 			if (gameManagerObj.goMouth)
@@ -994,7 +994,6 @@ public class TalkingFrameManager : MonoBehaviour
 		for (int i = 0; i < lines.Length; ++i) {
 			string[] cs = SplitCsvLine(lines[i]);
 			column_size = Mathf.Max(column_size, cs.Length);
-			break;
 		}
 
 		string[,] _outputData = new string[lines.Length - 1, column_size - 1];
