@@ -3386,12 +3386,12 @@ public class GameManager : MonoBehaviour {
 
 	void changeCounterLabel(){
 
-		int num = iItemValue [gDM.iNowSection] - gDM.iTotalTapValue;
-		if (num < 0) {
-			num = 0;
+		int iRestTapNum = iItemValue [gDM.iNowSection] - gDM.iTotalTapValue;
+		if (iRestTapNum < 0) {
+			iRestTapNum = 0;
 		}
 
-		uilTotalCounter.text = num.ToString ();
+		uilTotalCounter.text = iRestTapNum.ToString ();
 		fTapPer = (float)gDM.iTotalTapValue / (float)iItemValue [gDM.iNowSection];
 		uisTotalCounterGuage.fillAmount = fTapPer;
 	}
@@ -3639,67 +3639,67 @@ public class GameManager : MonoBehaviour {
 		}
 
 		//各アイテムが占める割合を算出
-		float m = (float)iTotalItem1Tap / (float)iTotalTap *100;
-		float t = (float)iTotalItem2Tap / (float)iTotalTap *100;
-		float s = (float)iTotalItem3Tap / (float)iTotalTap *100;
-		float r = (float)iTotalItem4Tap / (float)iTotalTap *100;
-		float k = (float)iTotalItem5Tap / (float)iTotalTap *100;
+		float fItem1Per = (float)iTotalItem1Tap / (float)iTotalTap *100;
+		float fItem2Per = (float)iTotalItem2Tap / (float)iTotalTap *100;
+		float fItem3Per = (float)iTotalItem3Tap / (float)iTotalTap *100;
+		float fItem4Per = (float)iTotalItem4Tap / (float)iTotalTap *100;
+		float fItem5Per = (float)iTotalItem5Tap / (float)iTotalTap *100;
 
 		if(bTestFlg){
 			goTestMsg = MyMethod._ObjectInstanceStartRetrun("Prefabs/GameSecne/Text",goUIPanel.transform);
 			goTestMsg.transform.localPosition = new Vector3(-20f,600f,0f);
 			UILabel uilTestMsg = goTestMsg.transform.FindChild ("Bg").gameObject.GetComponent<UILabel>();
-			uilTestMsg.text = "性格 : " + gDM.iPersonality + "  \n霊 :::  " + iTotalItem1Tap + "  動 :::  " + iTotalItem2Tap + "  聖 :::  " + iTotalItem3Tap + "  \n仙 :::  " + iTotalItem4Tap + "  天 :::  " + iTotalItem5Tap + "  \n動割合 :::  " + m + "  霊割合 :::  " + t + " \n 聖割合 :::  " + s + " 仙割合 :::  " + r + "  \n天割合 :::  " + k;
+			uilTestMsg.text = "性格 : " + gDM.iPersonality + "  \n霊 :::  " + iTotalItem1Tap + "  動 :::  " + iTotalItem2Tap + "  聖 :::  " + iTotalItem3Tap + "  \n仙 :::  " + iTotalItem4Tap + "  天 :::  " + iTotalItem5Tap + "  \n動割合 :::  " + fItem1Per + "  霊割合 :::  " + fItem2Per + " \n 聖割合 :::  " + fItem3Per + " 仙割合 :::  " + fItem4Per + "  \n天割合 :::  " + fItem5Per;
 		}
 
-		bool flg = false;
+		bool bSuperBadChkFlg = false;
 		if(gDM.iPersonality == 1){
-			if(m >= gSEM.iHappyEDThreshold && t >= gSEM.iHappyEDThresholdSub1 && r >= gSEM.iHappyEDThresholdSub2){
+			if(fItem1Per >= gSEM.iHappyEDThreshold && fItem2Per >= gSEM.iHappyEDThresholdSub1 && fItem4Per >= gSEM.iHappyEDThresholdSub2){
 				iEndingType = 1;
 			}
-			else if(m >= gSEM.iNomalEDThreshold && (t >= gSEM.iNomalEDThresholdSub1 || r >= gSEM.iNomalEDThresholdSub2)){
+			else if(fItem1Per >= gSEM.iNomalEDThreshold && (fItem2Per >= gSEM.iNomalEDThresholdSub1 || fItem4Per >= gSEM.iNomalEDThresholdSub2)){
 				iEndingType = 2;
 			}
-			else if(m >= gSEM.iBadEDThreshold && r < gSEM.iBadEDThresholdSub){
+			else if(fItem1Per >= gSEM.iBadEDThreshold && fItem4Per < gSEM.iBadEDThresholdSub){
 				iEndingType = 3;
 			}
 			else{
 				iEndingType = 2;
-				flg = true;
+				bSuperBadChkFlg = true;
 			}
 		}
 		else if(gDM.iPersonality == 2){
-			if(t >= gSEM.iHappyEDThreshold && r >= gSEM.iHappyEDThresholdSub1 && k >= gSEM.iHappyEDThresholdSub2){
+			if(fItem2Per >= gSEM.iHappyEDThreshold && fItem4Per >= gSEM.iHappyEDThresholdSub1 && fItem5Per >= gSEM.iHappyEDThresholdSub2){
 				iEndingType = 1;
 			}
-			else if(t >= gSEM.iNomalEDThreshold && (r >= gSEM.iNomalEDThresholdSub1 || k >= gSEM.iNomalEDThresholdSub2)){
+			else if(fItem2Per >= gSEM.iNomalEDThreshold && (fItem4Per >= gSEM.iNomalEDThresholdSub1 || fItem5Per >= gSEM.iNomalEDThresholdSub2)){
 				iEndingType = 2;
 			}
-			else if(t >= gSEM.iBadEDThreshold && k < gSEM.iBadEDThresholdSub){
+			else if(fItem2Per >= gSEM.iBadEDThreshold && fItem5Per < gSEM.iBadEDThresholdSub){
 				iEndingType = 3;
 			}
 			else{
 				iEndingType = 2;
-				flg = true;
+				bSuperBadChkFlg = true;
 			}
 		}
 		else if(gDM.iPersonality == 3){
-			if(s >= gSEM.iHappyEDThreshold && t >= gSEM.iHappyEDThresholdSub1 && k >= gSEM.iHappyEDThresholdSub2){
+			if(fItem3Per >= gSEM.iHappyEDThreshold && fItem2Per >= gSEM.iHappyEDThresholdSub1 && fItem5Per >= gSEM.iHappyEDThresholdSub2){
 				iEndingType = 1;
 			}
-			else if(s >= gSEM.iNomalEDThreshold && (t >= gSEM.iNomalEDThresholdSub1 || k >= gSEM.iNomalEDThresholdSub2)){
+			else if(fItem3Per >= gSEM.iNomalEDThreshold && (fItem2Per >= gSEM.iNomalEDThresholdSub1 || fItem5Per >= gSEM.iNomalEDThresholdSub2)){
 				iEndingType = 2;
 			}
-			else if(s >= gSEM.iBadEDThreshold && t < gSEM.iBadEDThresholdSub){
+			else if(fItem3Per >= gSEM.iBadEDThreshold && fItem2Per < gSEM.iBadEDThresholdSub){
 				iEndingType = 3;
 			}
 			else{
 				iEndingType = 2;
-				flg = true;
+				bSuperBadChkFlg = true;
 			}
 		}
-		if(flg){
-			if(k >= gSEM.iSuperBadEDThreshold && m < gSEM.iSuperBadEDThresholdSub && t < gSEM.iSuperBadEDThresholdSub && s < gSEM.iSuperBadEDThresholdSub){
+		if(bSuperBadChkFlg){
+			if(fItem5Per >= gSEM.iSuperBadEDThreshold && fItem1Per < gSEM.iSuperBadEDThresholdSub && fItem2Per < gSEM.iSuperBadEDThresholdSub && fItem3Per < gSEM.iSuperBadEDThresholdSub){
 				iEndingType = 4;
 			}
 		}
