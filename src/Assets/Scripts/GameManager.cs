@@ -2330,7 +2330,7 @@ public class GameManager : MonoBehaviour {
 			int k = 1;
 			for(int j=1; j <= 3; j++){
 				for(int l=1; l <= 3; l++){
-					goPartsChild = goPartsRight.transform.FindChild ("Parts" + l.ToString () +  "_" + j.ToString ().ToString () ).gameObject;
+					goPartsChild = goPartsRight.transform.FindChild ("Parts" + l.ToString () +  "_" + j.ToString () ).gameObject;
 					uilParts = goPartsChild.GetComponent<UILabel>();
 
 					if(j == 1){
