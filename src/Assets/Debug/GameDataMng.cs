@@ -213,7 +213,7 @@ public class GameDataMng : MonoBehaviour {
         }
 
         //コンプリート画面で着てる服も解放（インデックスのキーからパーツNoを割出して解放
-        for(int i=1;i <= 6;i++){
+        for(int i=1;i <= iPartsNum;i++){
             for(int j=1;j <= gSEM.iPartsNoNum[i];j++){
 
                 PlayerPrefs.SetInt("GetData_"+i+"_"+j,1);
